@@ -1,0 +1,33 @@
+using UnityEngine; using System.Collections; using UnityScript.Lang; using Boo.Lang.Runtime; using System; using System.Linq; using Boo.Lang;
+
+/// <summary>
+/// Swings a light about its local Y axis and reverses when the rotation passes the limit.
+/// </summary>
+[System.Serializable]
+public class Spotlight : MonoBehaviour
+{
+    public int startAngle;
+    public int speed;
+    public int limitAngle;
+    public Spotlight()
+    {
+        this.limitAngle = 30;
+    }
+    public virtual void Start()
+    {
+        this.transform.Rotate((float) 0, (float) 0, this.startAngle);
+    }
+    public virtual void FixedUpdate()
+    {
+        this.transform.Rotate((float) 0, this.speed, (float) 0);
+        // rotation.x is a quaternion component between -1 and 1, so it is compared with limitAngle
+        // as is.
+        if (this.transform.rotation.x > this.limitAngle || this.transform.rotation.x < 0 - this.limitAngle)
+        {
+            this.speed = 0 - this.speed;
+        }
+    }
+    public virtual void Main()
+    {
+    }
+}

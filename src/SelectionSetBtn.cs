@@ -1,7 +1,7 @@
 using UnityEngine; using System.Collections; using UnityScript.Lang; using Boo.Lang.Runtime; using System; using System.Linq; using Boo.Lang;
 
 /// <summary>
-/// Set tab on the selection screen; locked sets show lockedTexture and ignore taps.
+/// Set tab on the selection screen; locked sets show lockedTexture and open the purchase box.
 /// </summary>
 [System.Serializable]
 [UnityEngine.RequireComponent(typeof(AudioSource))]
@@ -42,9 +42,10 @@ public class SelectionSetBtn : MonoBehaviour
     {
         if (this.guiTexture.HitTest(new Vector3(fingerPos.x, fingerPos.y, (float) 0)))
         {
-            // A locked set ignores taps and plays no sound.
+            // A locked set opens the purchase box, named as PurchaseBtn finds it, and plays no sound.
             if (this.locked)
             {
+                UnityEngine.Object.Instantiate(this.purchaseBoxPrefab, new Vector3((float) 0, (float) 0, (float) 3), UnityEngine.Quaternion.identity).name = "PurchaseBox";
                 return;
             }
             else

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -174,7 +173,7 @@ public static class Scenes
 
         GameObject productButton = new GameObject("PurchaseBtn");
         GameObject productBG = Obj("ProductBG", 0, 0, 0, productButton);
-        Gui(productBG, "product", 600, 120, 1);
+        Gui(productBG, "product", 500, 120, 1).pixelInset = new Rect(170, 0, 500, 120);
         productBG.AddComponent<PurchaseBtn>();
         Text(Obj("ProductTitle", 0.02f, 0.13f, 0, productButton), "");
         Text(Obj("ProductDesc", 0.02f, 0.1f, 0, productButton), "");

@@ -148,8 +148,7 @@ public static class Scenes
 
     private static GameObject HowToBox()
     {
-        GameObject box = new GameObject("HowToBox");
-        Gui(box, "how_to", 800, 600, 1).pixelInset = new Rect(112, 84, 800, 600);
+        GameObject box = Dialog("HowToBox", "how_to");
         GameObject toggle = Obj("HowToToggle", 0.3f, 0.2f, 0, box);
         Gui(toggle, "toggle_off", 40, 40, 1);
         SelectionToggleBtn toggleButton = toggle.AddComponent<SelectionToggleBtn>();
@@ -163,8 +162,7 @@ public static class Scenes
 
     private static GameObject PurchaseBox()
     {
-        GameObject box = new GameObject("PurchaseBox");
-        Gui(box, "purchase_box", 800, 600, 1).pixelInset = new Rect(112, 84, 800, 600);
+        GameObject box = Dialog("PurchaseBox", "purchase_box");
         GameObject close = Obj("CloseBtn", 0.8f, 0.8f, 0, box);
         Gui(close, "close", 60, 60, 1);
         close.AddComponent<ClosePurchaseBtn>();
@@ -179,6 +177,16 @@ public static class Scenes
         Text(Obj("ProductDesc", 0.02f, 0.1f, 0, productButton), "");
         Text(Obj("ProductPrice", 0.5f, 0.13f, 0, productButton), "");
         box.AddComponent<PurchaseBox>().purchaseBtnPrefab = productButton;
+        return box;
+    }
+
+    /// <summary>
+    /// A prefab box of 800x600 in the middle of the screen, for the buttons put under it.
+    /// </summary>
+    private static GameObject Dialog(string name, string texture)
+    {
+        GameObject box = new GameObject(name);
+        Gui(box, texture, 800, 600, 1).pixelInset = new Rect(112, 84, 800, 600);
         return box;
     }
 

@@ -215,12 +215,12 @@ public class Dance : MonoBehaviour {
 	
 	public new virtual void ProcessInput() {
 		// Keys 1, 2 and the four arrows map to pose IDs 1 to 6. A new key is ignored while a press
-		// is active. Key 7 pauses by freezing timeScale and the music, and key 8 resumes.
+		// is active. Key 7 pauses by freezing timeScale and the music, and key 8 resumes even then.
 		if (Input.GetKeyDown(KeyCode.Alpha1) && !isActive) ActiveInputID(1); else if (Input.GetKeyDown(KeyCode.Alpha2) && !isActive) ActiveInputID(2); else if (Input.GetKeyDown(KeyCode.UpArrow) && !isActive) ActiveInputID(3); else if (Input.GetKeyDown(KeyCode.DownArrow) && !isActive) ActiveInputID(4); else if (Input.GetKeyDown(KeyCode.LeftArrow) && !isActive) ActiveInputID(5); else if (Input.GetKeyDown(KeyCode.RightArrow) && !isActive) ActiveInputID(6); else if (Input.GetKeyDown(KeyCode.Alpha7) && !isActive) {
 			Time.timeScale = 0;
 			AudioSource audioSource = (AudioSource) GameObject.Find("Logic").GetComponent("AudioSource");
 			audioSource.Pause();
-		} else if (Input.GetKeyDown(KeyCode.Alpha8) && !isActive) {
+		} else if (Input.GetKeyDown(KeyCode.Alpha8)) {
 			Time.timeScale = 1;
 			AudioSource AudioSource = (AudioSource) GameObject.Find("Logic").GetComponent("AudioSource");
 			AudioSource.Play();

@@ -208,7 +208,7 @@ public class DanceDemo : MonoBehaviour
 	
 	/// <summary>
 	/// The fixed cooldown blocks new input for activeDelay seconds after a key. Keys 7 and 8 pause
-	/// and resume both the game time and the music.
+	/// and resume both the game time and the music; key 8 is taken even during the cooldown.
 	/// </summary>
 	public void ProcessInput()
 	{
@@ -229,7 +229,7 @@ public class DanceDemo : MonoBehaviour
 
 			AudioSource soundSource = (AudioSource)(GameObject.Find("Logic").GetComponent("AudioSource"));
 			soundSource.Pause();
-		}else if(Input.GetKeyDown(KeyCode.Alpha8) && !isActive){
+		}else if(Input.GetKeyDown(KeyCode.Alpha8)){
 			Time.timeScale = 1;
 
 			AudioSource soundSource = (AudioSource)(GameObject.Find("Logic").GetComponent("AudioSource"));

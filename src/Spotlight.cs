@@ -9,6 +9,7 @@ public class Spotlight : MonoBehaviour
     public int startAngle;
     public int speed;
     public int limitAngle;
+    private int swingAngle;
     public Spotlight()
     {
         this.limitAngle = 30;
@@ -20,9 +21,8 @@ public class Spotlight : MonoBehaviour
     public virtual void FixedUpdate()
     {
         this.transform.Rotate((float) 0, this.speed, (float) 0);
-        // rotation.x is a quaternion component between -1 and 1, so it is compared with limitAngle
-        // as is.
-        if (this.transform.rotation.x > this.limitAngle || this.transform.rotation.x < 0 - this.limitAngle)
+        this.swingAngle = this.swingAngle + this.speed;
+        if (this.swingAngle > this.limitAngle || this.swingAngle < 0 - this.limitAngle)
         {
             this.speed = 0 - this.speed;
         }

@@ -57,7 +57,9 @@ public class StageTests : GameTest
         host.Wait(5);
         Assert.Null(GameObject.Find("ActionGuide(Clone)"));
 
+        host.Key("Alpha1");
         host.Key("Alpha8");
+        Assert.Equal(1, Time.timeScale);
         Assert.Equal(2, Count("play: song1"));
         host.Wait(0.6f);
         Assert.NotNull(GameObject.Find("ActionGuide(Clone)"));

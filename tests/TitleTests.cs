@@ -9,6 +9,7 @@ public class TitleTests : GameTest
         Transform camera = Camera.mainCamera.transform;
         host.Wait(1);
         Assert.Equal(-12, camera.position.z, 3);
+        Assert.Equal(-1, Get<Spotlight>("3DObjects/Spotlight").speed);
         host.Wait(1);
         Assert.Equal(9, camera.position.y, 3);
         host.Wait(2.5f);

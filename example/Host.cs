@@ -25,10 +25,17 @@ public class Host
     }
 
     /// <summary>
-    /// Lifts a finger at the centre of the object's GUITexture; false when there is no such object or
-    /// it is off screen.
+    /// Lifts a finger at the centre of the object's GUITexture within one frame, after its Start
+    /// calls; false when there is no such object or it is off screen.
     /// </summary>
     public bool Tap(string name)
+    {
+        bool tapped = false;
+        Player.Frame(FrameTime, () => tapped = Lift(name));
+        return tapped;
+    }
+
+    private static bool Lift(string name)
     {
         GameObject target = GameObject.Find(name);
         GUITexture gui = target ? (GUITexture) target.GetComponent(typeof(GUITexture)) : null;

@@ -123,6 +123,10 @@ public static class Scenes
         GameObject rank = Obj("RankGUI", 0.55f, 0.3f);
         Gui(rank, "rank0", 200, 40, 1);
         rank.AddComponent<SelectionRank>().rankTextures = Texs("rank", 0, 5);
+        // The scene lists Logic after the buttons, so their Start puts the normal textures on
+        // before SelectionLogic's Start highlights set 1 and song 1.
+        roots.Remove(logicObj);
+        roots.Add(logicObj);
     }
 
     /// <summary>

@@ -56,14 +56,16 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Host hook: runs one frame of the given real length.
+        /// Host hook: runs one frame of the given real length; the input, if any, is raised after the
+        /// frame's Start calls, as an input library's own Update raises it.
         /// </summary>
-        public static void Frame(float seconds)
+        public static void Frame(float seconds, Action input = null)
         {
             frame++;
             Time.deltaTime = seconds * Time.timeScale;
             Time.time += Time.deltaTime;
             Each("Start");
+            if (input != null) input();
             for (fixedTime += Time.deltaTime; fixedTime >= FixedStep; fixedTime -= FixedStep) Each("FixedUpdate");
             Each("Update");
             foreach (Routine routine in routines.ToArray())

@@ -12,7 +12,14 @@ public class SelectionTests : GameTest
         DataManager.Record(Set2, 1);
         DataManager.Record("stage5", 1234);
         DataManager.Record("stage5Rank", 3);
-        ToSelection();
+        host.Wait(6);
+        host.Tap("StartBtn");
+        WaitFor("selection");
+        host.Tap("Set2");
+        Assert.Null(GameObject.Find("PurchaseBox"));
+        Assert.Equal("set1_selected", TextureOf("Set1"));
+        Assert.Equal("song1_selected", TextureOf("Song1"));
+        host.Wait(2.1f);
         host.Tap("Set2");
         host.Wait(2.1f);
         host.Tap("Song5");

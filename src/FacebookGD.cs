@@ -76,7 +76,7 @@ public class FacebookGD : ScriptableObject
 		DestroyObject(myTexture);
 		
 		Facebook.instance.postImage(screenshot,
-									"This is my farm in Country Life for iOS/Android. Wanna have one? Download now!",
+									"This is my dance on stage for iOS/Android. Wanna dance too? Download now!",
 									CompleteHandler);
 		
 		return true;

@@ -28,8 +28,8 @@ public class TitleLogic : MonoBehaviour {
 
     public virtual void Update() {
         // The opening runs on seconds since startCameraTime: before 1.5 at marker1, until 3 at
-        // marker2, until 5 at marker3 and zooming, until 5.5 flashing, and until 7 removing the 3D
-        // scenery.
+        // marker2, until 5 zooming from marker3 toward marker4, until 5.5 flashing, and until 7
+        // removing the 3D scenery.
         if (!((Time.time - startCameraTime) >= 1.5f)) {
             // starting zoom
             Camera.mainCamera.transform.position = marker1.transform.position;
@@ -38,10 +38,10 @@ public class TitleLogic : MonoBehaviour {
             Camera.mainCamera.transform.position = marker2.transform.position;
         } else if (!((Time.time - startCameraTime) >= 5)) {
             // finale point
-            Camera.mainCamera.transform.position = marker3.transform.position;
-
-            // Update runs every frame, so the flags keep each tween and lookup to one start.
+            // Update runs every frame, so the flags keep each tween and lookup to one start, and
+            // the camera is put at marker3 once for the tween to move it on.
             if (!haveZoomed) {
+                Camera.mainCamera.transform.position = marker3.transform.position;
                 iTween.MoveTo(GameObject.Find("Main Camera"), iTween.Hash(
                     "position", marker4.transform.position,
                     "time", 2,

@@ -101,6 +101,6 @@ public class ResultTests : GameTest
         Assert.False(FacebookGD.PostScreenshot());
         SignIn();
         Assert.True(FacebookGD.PostScreenshot());
-        Assert.Matches("image of [1-9][0-9]* bytes posted", Output);
+        Assert.Matches("image of [1-9][0-9]* bytes posted: This is my dance", Output);
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 using Xunit;
 
@@ -14,6 +15,8 @@ public class TitleTests : GameTest
         Assert.Equal(9, camera.position.y, 3);
         host.Wait(2.5f);
         Assert.InRange(camera.position.z, -5.9f, -3.1f);
+        // The camera pitches down toward the target from where the zoom has it, not from marker3.
+        Assert.Equal(Math.Sin(Math.Atan2(camera.position.y - 1, -camera.position.z) / 2), camera.rotation.x, 2);
         Assert.False(Get<ChangeToScene>("StartBtn").enabled);
 
         host.Wait(0.9f);

@@ -13,11 +13,11 @@ public class ChangeByInput : MonoBehaviour {
 	}
 	
 	public new virtual void Start() {
-		guiTexture.texture = (Texture) changeTextureList[0];
+		guiTexture.texture = changeTextureList[0];
 	}
 	
 	public new virtual void ChangeTexture(int id) {
-		guiTexture.texture = (Texture) changeTextureList[id];
+		guiTexture.texture = changeTextureList[id];
 	}
 	
 	public new virtual void Main() {

@@ -40,7 +40,7 @@ public class ChangeToScene : MonoBehaviour {
 	public new virtual IEnumerator LoadLevel() {
 		LoadScreen loadScreen = (LoadScreen) GetComponent(typeof(LoadScreen));
 		// The one-second wait lets the sound effect play before the fade begins.
-		yield return (WaitForSeconds) new WaitForSeconds(1);
+		yield return new WaitForSeconds(1);
 		loadScreen.FadeOut();
 	}
 	

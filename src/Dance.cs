@@ -117,7 +117,7 @@ public class Dance : MonoBehaviour {
 		float moveTime = actionGuide.GetMoveTime();
 		if (!(timer < pTime - moveTime + activeDelay)) {
 			actionGuide.GenerateActionGuide((int) pID);
-			releasedActionGuides.push((object) posesArray[0]);
+			releasedActionGuides.push(posesArray[0]);
 			posesArray.RemoveAt(0);
 		}
 	}
@@ -232,7 +232,7 @@ public class Dance : MonoBehaviour {
 	/// </summary>
 	public new virtual void SetupAnims() {
 		AnimationState state;
-		System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator((object) animation);
+		System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(animation);
 		while (enumerator.MoveNext()) {
 			object _stateCasted = enumerator.Current;
 			if (!(_stateCasted is AnimationState)) _stateCasted = Boo.Lang.Runtime.RuntimeServices.Coerce(_stateCasted, typeof(AnimationState));
@@ -262,7 +262,7 @@ public class Dance : MonoBehaviour {
 	public new virtual IEnumerator ResetActiveTime() {
 		// WaitForSeconds uses scaled time, so while paused with timeScale 0 the press stays
 		// active.
-		yield return (WaitForSeconds) new WaitForSeconds(activeDelay);
+		yield return new WaitForSeconds(activeDelay);
 		activeID = -1;
 		ChangeByInput changeByInput = (ChangeByInput) GameObject.Find("Active Area").GetComponent(typeof(ChangeByInput));
 		changeByInput.ChangeTexture(0);
@@ -277,26 +277,26 @@ public class Dance : MonoBehaviour {
 		xmlDoc.LoadXml(xmlConfig.text);
 		// SelectNodes on the document matches only a root element named Music.
 		XmlNodeList nodeMusics = xmlDoc.SelectNodes("Music");
-		System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator((object) nodeMusics);
+		System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(nodeMusics);
 		while (enumerator.MoveNext()) {
 			object nodeMusicCasted = enumerator.Current;
 			if (!(nodeMusicCasted is XmlNode)) nodeMusicCasted = Boo.Lang.Runtime.RuntimeServices.Coerce(nodeMusicCasted, typeof(XmlNode));
 			XmlNode nodeMusic = (XmlNode) nodeMusicCasted;
 			if (mainCharacter) {
-				System.Collections.IEnumerator enumerator2 = UnityRuntimeServices.GetEnumerator((object) nodeMusic.SelectNodes("Poses"));
+				System.Collections.IEnumerator enumerator2 = UnityRuntimeServices.GetEnumerator(nodeMusic.SelectNodes("Poses"));
 				UnityRuntimeServices.Update(enumerator, nodeMusic);
 				while (enumerator2.MoveNext()) {
 					object nodePosesCasted = enumerator2.Current;
 					if (!(nodePosesCasted is XmlNode)) nodePosesCasted = Boo.Lang.Runtime.RuntimeServices.Coerce(nodePosesCasted, typeof(XmlNode));
 					XmlNode nodePoses = (XmlNode) nodePosesCasted;
-					System.Collections.IEnumerator enumerator3 = UnityRuntimeServices.GetEnumerator((object) nodePoses.SelectNodes("Pose"));
+					System.Collections.IEnumerator enumerator3 = UnityRuntimeServices.GetEnumerator(nodePoses.SelectNodes("Pose"));
 					UnityRuntimeServices.Update(enumerator2, nodePoses);
 					while (enumerator3.MoveNext()) {
 						object nodePoseCasted = enumerator3.Current;
 						if (!(nodePoseCasted is XmlNode)) nodePoseCasted = Boo.Lang.Runtime.RuntimeServices.Coerce(nodePoseCasted, typeof(XmlNode));
 						XmlNode nodePose = (XmlNode) nodePoseCasted;
 						Poses poses = new Poses();
-						System.Collections.IEnumerator enumerator4 = UnityRuntimeServices.GetEnumerator((object) nodePose.SelectNodes("PoseID"));
+						System.Collections.IEnumerator enumerator4 = UnityRuntimeServices.GetEnumerator(nodePose.SelectNodes("PoseID"));
 						UnityRuntimeServices.Update(enumerator3, nodePose);
 						while (enumerator4.MoveNext()) {
 							object nodePoseIDCasted = enumerator4.Current;
@@ -307,7 +307,7 @@ public class Dance : MonoBehaviour {
 							poses.poseID = UnityBuiltins.parseInt(nodePoseID.InnerText);
 							UnityRuntimeServices.Update(enumerator4, nodePoseID);
 						}
-						System.Collections.IEnumerator enumerator5 = UnityRuntimeServices.GetEnumerator((object) nodePose.SelectNodes("TimePose"));
+						System.Collections.IEnumerator enumerator5 = UnityRuntimeServices.GetEnumerator(nodePose.SelectNodes("TimePose"));
 						UnityRuntimeServices.Update(enumerator3, nodePose);
 						while (enumerator5.MoveNext()) {
 							object nodeTimePoseCasted = enumerator5.Current;
@@ -316,27 +316,27 @@ public class Dance : MonoBehaviour {
 							poses.timePose = UnityBuiltins.parseFloat(nodeTimePose.InnerText);
 							UnityRuntimeServices.Update(enumerator5, nodeTimePose);
 						}
-						posesArray.Add((object) poses);
+						posesArray.Add(poses);
 					}
 				}
 				// The total is taken after all poses are queued, and only the main character sets
 				// it.
 				ScoreManager.playingMusicTotalPose = posesArray.length;
 			}
-			System.Collections.IEnumerator enumerator6 = UnityRuntimeServices.GetEnumerator((object) nodeMusic.SelectNodes("Animations"));
+			System.Collections.IEnumerator enumerator6 = UnityRuntimeServices.GetEnumerator(nodeMusic.SelectNodes("Animations"));
 			UnityRuntimeServices.Update(enumerator, nodeMusic);
 			while (enumerator6.MoveNext()) {
 				object nodeAnimationsCasted = enumerator6.Current;
 				if (!(nodeAnimationsCasted is XmlNode)) nodeAnimationsCasted = Boo.Lang.Runtime.RuntimeServices.Coerce(nodeAnimationsCasted, typeof(XmlNode));
 				XmlNode nodeAnimations = (XmlNode) nodeAnimationsCasted;
-				System.Collections.IEnumerator enumerator7 = UnityRuntimeServices.GetEnumerator((object) nodeAnimations.SelectNodes("Animation"));
+				System.Collections.IEnumerator enumerator7 = UnityRuntimeServices.GetEnumerator(nodeAnimations.SelectNodes("Animation"));
 				UnityRuntimeServices.Update(enumerator6, nodeAnimations);
 				while (enumerator7.MoveNext()) {
 					object nodeAnimationCasted = enumerator7.Current;
 					if (!(nodeAnimationCasted is XmlNode)) nodeAnimationCasted = Boo.Lang.Runtime.RuntimeServices.Coerce(nodeAnimationCasted, typeof(XmlNode));
 					XmlNode nodeAnimation = (XmlNode) nodeAnimationCasted;
 					Animations animations = new Animations();
-					System.Collections.IEnumerator enumerator8 = UnityRuntimeServices.GetEnumerator((object) nodeAnimation.SelectNodes("AnimationID"));
+					System.Collections.IEnumerator enumerator8 = UnityRuntimeServices.GetEnumerator(nodeAnimation.SelectNodes("AnimationID"));
 					UnityRuntimeServices.Update(enumerator7, nodeAnimation);
 					while (enumerator8.MoveNext()) {
 						object nodeAnimationIDCasted = enumerator8.Current;
@@ -345,7 +345,7 @@ public class Dance : MonoBehaviour {
 						animations.animationID = UnityBuiltins.parseInt(nodeAnimationID.InnerText);
 						UnityRuntimeServices.Update(enumerator8, nodeAnimationID);
 					}
-					System.Collections.IEnumerator enumerator9 = UnityRuntimeServices.GetEnumerator((object) nodeAnimation.SelectNodes("AnimationTime"));
+					System.Collections.IEnumerator enumerator9 = UnityRuntimeServices.GetEnumerator(nodeAnimation.SelectNodes("AnimationTime"));
 					UnityRuntimeServices.Update(enumerator7, nodeAnimation);
 					while (enumerator9.MoveNext()) {
 						object nodeAnimationTimeCasted = enumerator9.Current;
@@ -354,23 +354,23 @@ public class Dance : MonoBehaviour {
 						animations.animationTime = UnityBuiltins.parseFloat(nodeAnimationTime.InnerText);
 						UnityRuntimeServices.Update(enumerator9, nodeAnimationTime);
 					}
-					animationsArray.Add((object) animations);
+					animationsArray.Add(animations);
 				}
 			}
-			System.Collections.IEnumerator enumerator10 = UnityRuntimeServices.GetEnumerator((object) nodeMusic.SelectNodes("MusicLength"));
+			System.Collections.IEnumerator enumerator10 = UnityRuntimeServices.GetEnumerator(nodeMusic.SelectNodes("MusicLength"));
 			UnityRuntimeServices.Update(enumerator, nodeMusic);
 			while (enumerator10.MoveNext()) {
 				object nodeLengthCasted = enumerator10.Current;
 				if (!(nodeLengthCasted is XmlNode)) nodeLengthCasted = Boo.Lang.Runtime.RuntimeServices.Coerce(nodeLengthCasted, typeof(XmlNode));
 				XmlNode nodeLength = (XmlNode) nodeLengthCasted;
-				System.Collections.IEnumerator enumerator11 = UnityRuntimeServices.GetEnumerator((object) nodeLength.SelectNodes("Length"));
+				System.Collections.IEnumerator enumerator11 = UnityRuntimeServices.GetEnumerator(nodeLength.SelectNodes("Length"));
 				UnityRuntimeServices.Update(enumerator10, nodeLength);
 				while (enumerator11.MoveNext()) {
 					object node_LengthCasted = enumerator11.Current;
 					if (!(node_LengthCasted is XmlNode)) node_LengthCasted = Boo.Lang.Runtime.RuntimeServices.Coerce(node_LengthCasted, typeof(XmlNode));
 					XmlNode node_Length = (XmlNode) node_LengthCasted;
 					if (mainCharacter) {
-						System.Collections.IEnumerator enumerator12 = UnityRuntimeServices.GetEnumerator((object) node_Length.SelectNodes("MusicName"));
+						System.Collections.IEnumerator enumerator12 = UnityRuntimeServices.GetEnumerator(node_Length.SelectNodes("MusicName"));
 						UnityRuntimeServices.Update(enumerator11, node_Length);
 						while (enumerator12.MoveNext()) {
 							object node_MusicNameCasted = enumerator12.Current;
@@ -383,7 +383,7 @@ public class Dance : MonoBehaviour {
 							UnityRuntimeServices.Update(enumerator12, node_MusicName);
 						}
 					}
-					System.Collections.IEnumerator enumerator13 = UnityRuntimeServices.GetEnumerator((object) node_Length.SelectNodes("Second"));
+					System.Collections.IEnumerator enumerator13 = UnityRuntimeServices.GetEnumerator(node_Length.SelectNodes("Second"));
 					UnityRuntimeServices.Update(enumerator11, node_Length);
 					while (enumerator13.MoveNext()) {
 						object node_SecondCasted = enumerator13.Current;

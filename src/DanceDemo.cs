@@ -290,7 +290,7 @@ public class DanceDemo : MonoBehaviour
 		doc.XmlResolver = null;
 		doc.LoadXml(txtAsset.text);
 		
-		var nodeList = (doc as XmlNode).SelectNodes("Music");
+		var nodeList = doc.SelectNodes("Music");
 		
 		foreach(var node2 in nodeList)
 		{

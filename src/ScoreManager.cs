@@ -25,15 +25,15 @@ public class ScoreManager : MonoBehaviour
 
     public static void InitGamePlay()
     {
-        displayObj = (GameObject) GameObject.Find("StatusText");
+        displayObj = GameObject.Find("StatusText");
         displayComp = (DisplayStatus) displayObj.GetComponent("DisplayStatus");
-        scoreObj = (GameObject) GameObject.Find("ScoreText");
+        scoreObj = GameObject.Find("ScoreText");
         scoreComp = (GUIText) scoreObj.GetComponent("GUIText");
-        scoreAddedObj = (GameObject) GameObject.Find("ScoreAddedText");
+        scoreAddedObj = GameObject.Find("ScoreAddedText");
         scoreAddedComp = (DisplayAddedScore) scoreAddedObj.GetComponent("DisplayAddedScore");
-        logicObj = (GameObject) GameObject.Find("Logic");
+        logicObj = GameObject.Find("Logic");
         soundComp = (SoundEffect) logicObj.GetComponent("SoundEffect");
-        navControlObj = (GameObject) GameObject.Find("Navigators");
+        navControlObj = GameObject.Find("Navigators");
         navControlComp = (NavigatorControl) navControlObj.GetComponent("NavigatorControl");
         ringEffectComp = (RingEffect) GameObject.Find("Active Area").GetComponent("RingEffect");
 
@@ -74,7 +74,7 @@ public class ScoreManager : MonoBehaviour
 
             if(correctCount % 5 == 0)
             {
-                Int32 ret = (Int32) correctCount / 5;
+                Int32 ret = correctCount / 5;
 
                 if (ret <= 2)
                     displayComp.Show(3);

@@ -19,7 +19,7 @@ public class SelectionDanceBtn : MonoBehaviour
     }
     public virtual void FingerGestures_OnFingerUp(int fingerIndex, Vector2 fingerPos, float timeHeldDown)
     {
-        if (this.guiTexture.HitTest(new Vector3(fingerPos.x, fingerPos.y, (float) 0)))
+        if (this.guiTexture.HitTest(new Vector3(fingerPos.x, fingerPos.y, 0)))
         {
             // Relies on a scene object named "Logic" carrying SelectionLogic.
             SelectionLogic logic = (SelectionLogic) UnityEngine.GameObject.Find("Logic").GetComponent("SelectionLogic");

@@ -65,7 +65,7 @@ public class SelectionLogic : MonoBehaviour
         this.SetEnableAllButtons(false);
         if (this.showHowTo)
         {
-            UnityEngine.Object.Instantiate(this.howToBox, new Vector3((float) 0, (float) 0, (float) 3), UnityEngine.Quaternion.identity);
+            UnityEngine.Object.Instantiate(this.howToBox, new Vector3(0, 0, 3), UnityEngine.Quaternion.identity);
         }
         else
         {
@@ -224,25 +224,25 @@ public class SelectionLogic : MonoBehaviour
     {
         if (ID == 0)
         {
-            iTween.MoveTo(this.set1Songs[0], iTween.Hash("position", new Vector3((float)0.01, (float)0.65, (float) 0), "time", this.moveSpeed, "easetype", "linear", "delay", this.moveSpeed));
-            iTween.MoveTo(this.set1Songs[1], iTween.Hash("position", new Vector3((float)0.01, (float)0.55, (float) 0), "time", this.moveSpeed, "easetype", "linear", "delay", this.moveSpeed + this.timeStep));
-            iTween.MoveTo(this.set1Songs[2], iTween.Hash("position", new Vector3((float)0.01, (float)0.45, (float) 0), "time", this.moveSpeed, "easetype", "linear", "delay", this.moveSpeed + this.timeStep*2));
+            iTween.MoveTo(this.set1Songs[0], iTween.Hash("position", new Vector3(0.01f, 0.65f, 0), "time", this.moveSpeed, "easetype", "linear", "delay", this.moveSpeed));
+            iTween.MoveTo(this.set1Songs[1], iTween.Hash("position", new Vector3(0.01f, 0.55f, 0), "time", this.moveSpeed, "easetype", "linear", "delay", this.moveSpeed + this.timeStep));
+            iTween.MoveTo(this.set1Songs[2], iTween.Hash("position", new Vector3(0.01f, 0.45f, 0), "time", this.moveSpeed, "easetype", "linear", "delay", this.moveSpeed + this.timeStep*2));
         }
         else
         {
             if (ID == 1)
             {
-                iTween.MoveTo(this.set2Songs[0], iTween.Hash("position", new Vector3((float)0.01, (float)0.65, (float) 0), "time", this.moveSpeed, "easetype", "linear", "delay", this.moveSpeed));
-                iTween.MoveTo(this.set2Songs[1], iTween.Hash("position", new Vector3((float)0.01, (float)0.55, (float) 0), "time", this.moveSpeed, "easetype", "linear", "delay", this.moveSpeed + this.timeStep));
-                iTween.MoveTo(this.set2Songs[2], iTween.Hash("position", new Vector3((float)0.01, (float)0.45, (float) 0), "time", this.moveSpeed, "easetype", "linear", "delay", this.moveSpeed + this.timeStep*2));
+                iTween.MoveTo(this.set2Songs[0], iTween.Hash("position", new Vector3(0.01f, 0.65f, 0), "time", this.moveSpeed, "easetype", "linear", "delay", this.moveSpeed));
+                iTween.MoveTo(this.set2Songs[1], iTween.Hash("position", new Vector3(0.01f, 0.55f, 0), "time", this.moveSpeed, "easetype", "linear", "delay", this.moveSpeed + this.timeStep));
+                iTween.MoveTo(this.set2Songs[2], iTween.Hash("position", new Vector3(0.01f, 0.45f, 0), "time", this.moveSpeed, "easetype", "linear", "delay", this.moveSpeed + this.timeStep*2));
             }
             else
             {
                 if (ID == 2)
                 {
-                    iTween.MoveTo(this.set3Songs[0], iTween.Hash("position", new Vector3((float)0.01, (float)0.65, (float) 0), "time", this.moveSpeed, "easetype", "linear", "delay", this.moveSpeed));
-                    iTween.MoveTo(this.set3Songs[1], iTween.Hash("position", new Vector3((float)0.01, (float)0.55, (float) 0), "time", this.moveSpeed, "easetype", "linear", "delay", this.moveSpeed + this.timeStep));
-                    iTween.MoveTo(this.set3Songs[2], iTween.Hash("position", new Vector3((float)0.01, (float)0.45, (float) 0), "time", this.moveSpeed, "easetype", "linear", "delay", this.moveSpeed + this.timeStep*2));
+                    iTween.MoveTo(this.set3Songs[0], iTween.Hash("position", new Vector3(0.01f, 0.65f, 0), "time", this.moveSpeed, "easetype", "linear", "delay", this.moveSpeed));
+                    iTween.MoveTo(this.set3Songs[1], iTween.Hash("position", new Vector3(0.01f, 0.55f, 0), "time", this.moveSpeed, "easetype", "linear", "delay", this.moveSpeed + this.timeStep));
+                    iTween.MoveTo(this.set3Songs[2], iTween.Hash("position", new Vector3(0.01f, 0.45f, 0), "time", this.moveSpeed, "easetype", "linear", "delay", this.moveSpeed + this.timeStep*2));
                 }
             }
         }
@@ -255,25 +255,25 @@ public class SelectionLogic : MonoBehaviour
     {
         if (ID == 0)
         {
-            iTween.MoveTo(this.set1Songs[0], iTween.Hash("position", new Vector3(-0.6f, (float)0.65, (float) 0), "time", this.moveSpeed, "easetype", "linear"));
-            iTween.MoveTo(this.set1Songs[1], iTween.Hash("position", new Vector3(-0.6f, (float)0.55, (float) 0), "time", this.moveSpeed, "easetype", "linear", "delay", this.timeStep));
-            iTween.MoveTo(this.set1Songs[2], iTween.Hash("position", new Vector3(-0.6f, (float)0.45, (float) 0), "time", this.moveSpeed, "easetype", "linear", "delay", this.timeStep*2));
+            iTween.MoveTo(this.set1Songs[0], iTween.Hash("position", new Vector3(-0.6f, 0.65f, 0), "time", this.moveSpeed, "easetype", "linear"));
+            iTween.MoveTo(this.set1Songs[1], iTween.Hash("position", new Vector3(-0.6f, 0.55f, 0), "time", this.moveSpeed, "easetype", "linear", "delay", this.timeStep));
+            iTween.MoveTo(this.set1Songs[2], iTween.Hash("position", new Vector3(-0.6f, 0.45f, 0), "time", this.moveSpeed, "easetype", "linear", "delay", this.timeStep*2));
         }
         else
         {
             if (ID == 1)
             {
-                iTween.MoveTo(this.set2Songs[0], iTween.Hash("position", new Vector3(-0.6f, (float)0.65, (float) 0), "time", this.moveSpeed, "easetype", "linear"));
-                iTween.MoveTo(this.set2Songs[1], iTween.Hash("position", new Vector3(-0.6f, (float)0.55, (float) 0), "time", this.moveSpeed, "easetype", "linear", "delay", this.timeStep));
-                iTween.MoveTo(this.set2Songs[2], iTween.Hash("position", new Vector3(-0.6f, (float)0.45, (float) 0), "time", this.moveSpeed, "easetype", "linear", "delay", this.timeStep*2));
+                iTween.MoveTo(this.set2Songs[0], iTween.Hash("position", new Vector3(-0.6f, 0.65f, 0), "time", this.moveSpeed, "easetype", "linear"));
+                iTween.MoveTo(this.set2Songs[1], iTween.Hash("position", new Vector3(-0.6f, 0.55f, 0), "time", this.moveSpeed, "easetype", "linear", "delay", this.timeStep));
+                iTween.MoveTo(this.set2Songs[2], iTween.Hash("position", new Vector3(-0.6f, 0.45f, 0), "time", this.moveSpeed, "easetype", "linear", "delay", this.timeStep*2));
             }
             else
             {
                 if (ID == 2)
                 {
-                    iTween.MoveTo(this.set3Songs[0], iTween.Hash("position", new Vector3(-0.6f, (float)0.65, (float) 0), "time", this.moveSpeed, "easetype", "linear"));
-                    iTween.MoveTo(this.set3Songs[1], iTween.Hash("position", new Vector3(-0.6f, (float)0.55, (float) 0), "time", this.moveSpeed, "easetype", "linear", "delay", this.timeStep));
-                    iTween.MoveTo(this.set3Songs[2], iTween.Hash("position", new Vector3(-0.6f, (float)0.45, (float) 0), "time", this.moveSpeed, "easetype", "linear", "delay", this.timeStep*2));
+                    iTween.MoveTo(this.set3Songs[0], iTween.Hash("position", new Vector3(-0.6f, 0.65f, 0), "time", this.moveSpeed, "easetype", "linear"));
+                    iTween.MoveTo(this.set3Songs[1], iTween.Hash("position", new Vector3(-0.6f, 0.55f, 0), "time", this.moveSpeed, "easetype", "linear", "delay", this.timeStep));
+                    iTween.MoveTo(this.set3Songs[2], iTween.Hash("position", new Vector3(-0.6f, 0.45f, 0), "time", this.moveSpeed, "easetype", "linear", "delay", this.timeStep*2));
                 }
             }
         }
@@ -331,7 +331,7 @@ public class SelectionLogic : MonoBehaviour
             }
             XmlNode musics = (XmlNode) musicsObj;
             var musicEnumerator = UnityRuntimeServices.GetEnumerator(musics.SelectNodes("Music"));
-            UnityRuntimeServices.Update(musicsEnumerator, (object) musics);
+            UnityRuntimeServices.Update(musicsEnumerator, musics);
             while (musicEnumerator.MoveNext())
             {
                 object musicObj = musicEnumerator.Current;
@@ -342,7 +342,7 @@ public class SelectionLogic : MonoBehaviour
                 XmlNode music = (XmlNode) musicObj;
                 MusicInfo newMusic = new MusicInfo();
                 var genreEnumerator = UnityRuntimeServices.GetEnumerator(music.SelectNodes("Genre"));
-                UnityRuntimeServices.Update(musicEnumerator, (object) music);
+                UnityRuntimeServices.Update(musicEnumerator, music);
                 // If a Music has several Genre elements the last one wins; with none, genre keeps
                 // its default.
                 while (genreEnumerator.MoveNext())
@@ -354,10 +354,10 @@ public class SelectionLogic : MonoBehaviour
                     }
                     XmlNode genre = (XmlNode) genreObj;
                     newMusic.genre = genre.InnerText;
-                    UnityRuntimeServices.Update(genreEnumerator, (object) genre);
+                    UnityRuntimeServices.Update(genreEnumerator, genre);
                 }
                 var bpmEnumerator = UnityRuntimeServices.GetEnumerator(music.SelectNodes("BPM"));
-                UnityRuntimeServices.Update(musicEnumerator, (object) music);
+                UnityRuntimeServices.Update(musicEnumerator, music);
                 while (bpmEnumerator.MoveNext())
                 {
                     object bpmObj = bpmEnumerator.Current;
@@ -368,7 +368,7 @@ public class SelectionLogic : MonoBehaviour
                     XmlNode bpm = (XmlNode) bpmObj;
                     // BPM text is parsed as an integer; several BPM elements leave the last value.
                     newMusic.bpm = UnityBuiltins.parseInt(bpm.InnerText);
-                    UnityRuntimeServices.Update(bpmEnumerator, (object) bpm);
+                    UnityRuntimeServices.Update(bpmEnumerator, bpm);
                 }
                 this.infoArray.Add(newMusic);
             }

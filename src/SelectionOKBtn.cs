@@ -16,7 +16,7 @@ public class SelectionOKBtn : MonoBehaviour
     }
     public virtual void FingerGestures_OnFingerUp(int fingerIndex, Vector2 fingerPos, float timeHeldDown)
     {
-        if (this.guiTexture.HitTest(new Vector3(fingerPos.x, fingerPos.y, (float) 0)))
+        if (this.guiTexture.HitTest(new Vector3(fingerPos.x, fingerPos.y, 0)))
         {
             LoadScreen load = (LoadScreen) UnityEngine.GameObject.Find("Logic").GetComponent("LoadScreen");
             load.FadeOut();

@@ -10,7 +10,7 @@ public class SelectionRank : MonoBehaviour
     public virtual void SetRank(int rank)
     {
         // rank must be within rankTextures, else the array index throws.
-        this.guiTexture.texture = (Texture) this.rankTextures[rank];
+        this.guiTexture.texture = this.rankTextures[rank];
     }
     public virtual void Update() //dummy
     {

@@ -23,11 +23,11 @@ public class SelectionSetBtn : MonoBehaviour
     {
         if (this.locked)
         {
-            this.guiTexture.texture = (Texture) this.lockedTexture;
+            this.guiTexture.texture = this.lockedTexture;
         }
         else
         {
-            this.guiTexture.texture = (Texture) this.normalTexture;
+            this.guiTexture.texture = this.normalTexture;
         }
     }
     public virtual void OnEnable()
@@ -40,7 +40,7 @@ public class SelectionSetBtn : MonoBehaviour
     }
     public virtual void FingerGestures_OnFingerUp(int fingerIndex, Vector2 fingerPos, float timeHeldDown)
     {
-        if (this.guiTexture.HitTest(new Vector3(fingerPos.x, fingerPos.y, (float) 0)))
+        if (this.guiTexture.HitTest(new Vector3(fingerPos.x, fingerPos.y, 0)))
         {
             // A locked set opens the purchase box, named as PurchaseBtn finds it, and plays no sound.
             if (this.locked)
@@ -73,14 +73,14 @@ public class SelectionSetBtn : MonoBehaviour
     {
         if (!this.locked)
         {
-            this.guiTexture.texture = (Texture) this.selectedTexture;
+            this.guiTexture.texture = this.selectedTexture;
         }
     }
     public virtual void MakeInactive()
     {
         if (!this.locked)
         {
-            this.guiTexture.texture = (Texture) this.normalTexture;
+            this.guiTexture.texture = this.normalTexture;
         }
     }
     public virtual void Main()

@@ -14,7 +14,7 @@ public class SelectionSongBtn : MonoBehaviour
     public AudioClip soundEffect;
     public virtual void Start()
     {
-        this.guiTexture.texture = (Texture) this.normalTexture;
+        this.guiTexture.texture = this.normalTexture;
     }
     public virtual void OnEnable()
     {
@@ -26,7 +26,7 @@ public class SelectionSongBtn : MonoBehaviour
     }
     public virtual void FingerGestures_OnFingerUp(int fingerIndex, Vector2 fingerPos, float timeHeldDown)
     {
-        if (this.guiTexture.HitTest(new Vector3(fingerPos.x, fingerPos.y, (float) 0)))
+        if (this.guiTexture.HitTest(new Vector3(fingerPos.x, fingerPos.y, 0)))
         {
             GameObject logicObj = UnityEngine.GameObject.Find("Logic");
             SelectionLogic logic = (SelectionLogic) logicObj.GetComponent("SelectionLogic");
@@ -42,11 +42,11 @@ public class SelectionSongBtn : MonoBehaviour
     /// </summary>
     public virtual void MakeActive()
     {
-        this.guiTexture.texture = (Texture) this.selectedTexture;
+        this.guiTexture.texture = this.selectedTexture;
     }
     public virtual void MakeInactive()
     {
-        this.guiTexture.texture = (Texture) this.normalTexture;
+        this.guiTexture.texture = this.normalTexture;
     }
     public virtual void Main()
     {

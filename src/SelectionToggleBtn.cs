@@ -25,7 +25,7 @@ public class SelectionToggleBtn : MonoBehaviour
     }
     public virtual void FingerGestures_OnFingerUp(int fingerIndex, Vector2 fingerPos, float timeHeldDown)
     {
-        if (this.guiTexture.HitTest(new Vector3(fingerPos.x, fingerPos.y, (float) 0)))
+        if (this.guiTexture.HitTest(new Vector3(fingerPos.x, fingerPos.y, 0)))
         {
             // On means "howTo" 1, which SelectionLogic reads as skip the how-to box.
             this.on = !this.on;
@@ -36,12 +36,12 @@ public class SelectionToggleBtn : MonoBehaviour
     {
         if (toOn)
         {
-            this.guiTexture.texture = (Texture) this.textureOn;
+            this.guiTexture.texture = this.textureOn;
             DataManager.Record("howTo", 1);
         }
         else
         {
-            this.guiTexture.texture = (Texture) this.textureOff;
+            this.guiTexture.texture = this.textureOff;
             DataManager.Record("howTo", 0);
         }
     }

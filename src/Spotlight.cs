@@ -16,11 +16,11 @@ public class Spotlight : MonoBehaviour
     }
     public virtual void Start()
     {
-        this.transform.Rotate((float) 0, (float) 0, this.startAngle);
+        this.transform.Rotate(0, 0, this.startAngle);
     }
     public virtual void FixedUpdate()
     {
-        this.transform.Rotate((float) 0, this.speed, (float) 0);
+        this.transform.Rotate(0, this.speed, 0);
         this.swingAngle = this.swingAngle + this.speed;
         if (this.swingAngle > this.limitAngle || this.swingAngle < 0 - this.limitAngle)
         {

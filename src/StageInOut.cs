@@ -59,18 +59,18 @@ public class StageInOut : MonoBehaviour
             Color temp1 = UnityEngine.GUI.color;
             temp1.a = alpha;
             UnityEngine.GUI.color = temp1;
-            UnityEngine.GUI.DrawTexture(new Rect((float) 0, (float) 0, UnityEngine.Screen.width, UnityEngine.Screen.height), this.fadeTexture);
+            UnityEngine.GUI.DrawTexture(new Rect(0, 0, UnityEngine.Screen.width, UnityEngine.Screen.height), this.fadeTexture);
         }
         else
         {
             if (this.fadingOut)
             {
                 // Alpha rises from 0 to 1 over fadeTime and Lerp clamps it at 1 afterwards.
-                float alpha = UnityEngine.Mathf.Lerp((float) 0, 1f, (UnityEngine.Time.time - this.startFadeOutTime)/this.fadeTime);
+                float alpha = UnityEngine.Mathf.Lerp(0, 1f, (UnityEngine.Time.time - this.startFadeOutTime)/this.fadeTime);
                 Color temp2 = UnityEngine.GUI.color;
                 temp2.a = alpha;
                 UnityEngine.GUI.color = temp2;
-                UnityEngine.GUI.DrawTexture(new Rect((float) 0, (float) 0, UnityEngine.Screen.width, UnityEngine.Screen.height), this.fadeTexture);
+                UnityEngine.GUI.DrawTexture(new Rect(0, 0, UnityEngine.Screen.width, UnityEngine.Screen.height), this.fadeTexture);
             }
         }
     }

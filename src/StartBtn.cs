@@ -18,7 +18,7 @@ public class StartBtn : MonoBehaviour
     public virtual void FingerGestures_OnFingerUp(int fingerIndex, Vector2 fingerPos, float timeHeldDown)
     {
         // HitTest uses screen pixel coordinates, matching the finger position passed in.
-        if (this.guiTexture.HitTest(new Vector3(fingerPos.x, fingerPos.y, (float) 0)))
+        if (this.guiTexture.HitTest(new Vector3(fingerPos.x, fingerPos.y, 0)))
         {
             FacebookGD.PostStartGame();
         }

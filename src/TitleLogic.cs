@@ -78,7 +78,7 @@ public class TitleLogic : MonoBehaviour {
 
         // This runs after any position change in the same frame, so the camera faces the target
         // from wherever it was put.
-        if ((bool)this.lookAtTarget) {
+        if (this.lookAtTarget) {
             Camera.mainCamera.transform.LookAt(this.lookAtTarget.transform.position);
         }
     }

@@ -222,8 +222,8 @@ public class Dance : MonoBehaviour {
 			audioSource.Pause();
 		} else if (Input.GetKeyDown(KeyCode.Alpha8)) {
 			Time.timeScale = 1;
-			AudioSource AudioSource = (AudioSource) GameObject.Find("Logic").GetComponent("AudioSource");
-			AudioSource.Play();
+			AudioSource audioSource = (AudioSource) GameObject.Find("Logic").GetComponent("AudioSource");
+			audioSource.Play();
 		}
 	}
 	
@@ -234,9 +234,9 @@ public class Dance : MonoBehaviour {
 		AnimationState state;
 		System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(animation);
 		while (enumerator.MoveNext()) {
-			object _stateCasted = enumerator.Current;
-			if (!(_stateCasted is AnimationState)) _stateCasted = Boo.Lang.Runtime.RuntimeServices.Coerce(_stateCasted, typeof(AnimationState));
-			state = (AnimationState) _stateCasted;
+			object stateCasted = enumerator.Current;
+			if (!(stateCasted is AnimationState)) stateCasted = Boo.Lang.Runtime.RuntimeServices.Coerce(stateCasted, typeof(AnimationState));
+			state = (AnimationState) stateCasted;
 			state.wrapMode = WrapMode.Loop;
 			UnityRuntimeServices.Update(enumerator, state);
 			state.enabled = true;
@@ -251,10 +251,10 @@ public class Dance : MonoBehaviour {
 	/// ResetActiveTime runs.
 	/// </summary>
 	public new virtual void ActiveInputID(int id) {
-		ChangeByInput activeCB = (ChangeByInput) GameObject.Find("Active Area").GetComponent(typeof(ChangeByInput));
+		ChangeByInput changeByInput = (ChangeByInput) GameObject.Find("Active Area").GetComponent(typeof(ChangeByInput));
 		activeTime = timer;
 		activeID = id;
-		activeCB.ChangeTexture(id);
+		changeByInput.ChangeTexture(id);
 		isActive = true;
 		StartCoroutine_Auto(ResetActiveTime());
 	}
@@ -360,39 +360,39 @@ public class Dance : MonoBehaviour {
 			System.Collections.IEnumerator enumerator10 = UnityRuntimeServices.GetEnumerator(nodeMusic.SelectNodes("MusicLength"));
 			UnityRuntimeServices.Update(enumerator, nodeMusic);
 			while (enumerator10.MoveNext()) {
-				object nodeLengthCasted = enumerator10.Current;
-				if (!(nodeLengthCasted is XmlNode)) nodeLengthCasted = Boo.Lang.Runtime.RuntimeServices.Coerce(nodeLengthCasted, typeof(XmlNode));
-				XmlNode nodeLength = (XmlNode) nodeLengthCasted;
-				System.Collections.IEnumerator enumerator11 = UnityRuntimeServices.GetEnumerator(nodeLength.SelectNodes("Length"));
-				UnityRuntimeServices.Update(enumerator10, nodeLength);
+				object nodeMusicLengthCasted = enumerator10.Current;
+				if (!(nodeMusicLengthCasted is XmlNode)) nodeMusicLengthCasted = Boo.Lang.Runtime.RuntimeServices.Coerce(nodeMusicLengthCasted, typeof(XmlNode));
+				XmlNode nodeMusicLength = (XmlNode) nodeMusicLengthCasted;
+				System.Collections.IEnumerator enumerator11 = UnityRuntimeServices.GetEnumerator(nodeMusicLength.SelectNodes("Length"));
+				UnityRuntimeServices.Update(enumerator10, nodeMusicLength);
 				while (enumerator11.MoveNext()) {
-					object node_LengthCasted = enumerator11.Current;
-					if (!(node_LengthCasted is XmlNode)) node_LengthCasted = Boo.Lang.Runtime.RuntimeServices.Coerce(node_LengthCasted, typeof(XmlNode));
-					XmlNode node_Length = (XmlNode) node_LengthCasted;
+					object nodeLengthCasted = enumerator11.Current;
+					if (!(nodeLengthCasted is XmlNode)) nodeLengthCasted = Boo.Lang.Runtime.RuntimeServices.Coerce(nodeLengthCasted, typeof(XmlNode));
+					XmlNode nodeLength = (XmlNode) nodeLengthCasted;
 					if (mainCharacter) {
-						System.Collections.IEnumerator enumerator12 = UnityRuntimeServices.GetEnumerator(node_Length.SelectNodes("MusicName"));
-						UnityRuntimeServices.Update(enumerator11, node_Length);
+						System.Collections.IEnumerator enumerator12 = UnityRuntimeServices.GetEnumerator(nodeLength.SelectNodes("MusicName"));
+						UnityRuntimeServices.Update(enumerator11, nodeLength);
 						while (enumerator12.MoveNext()) {
-							object node_MusicNameCasted = enumerator12.Current;
-							if (!(node_MusicNameCasted is XmlNode)) node_MusicNameCasted = Boo.Lang.Runtime.RuntimeServices.Coerce(node_MusicNameCasted, typeof(XmlNode));
-							XmlNode node_MusicName = (XmlNode) node_MusicNameCasted;
-							MusicList PlaySongScript = (MusicList) GameObject.Find("Logic").GetComponent(typeof(MusicList));
+							object nodeMusicNameCasted = enumerator12.Current;
+							if (!(nodeMusicNameCasted is XmlNode)) nodeMusicNameCasted = Boo.Lang.Runtime.RuntimeServices.Coerce(nodeMusicNameCasted, typeof(XmlNode));
+							XmlNode nodeMusicName = (XmlNode) nodeMusicNameCasted;
+							MusicList musicList = (MusicList) GameObject.Find("Logic").GetComponent(typeof(MusicList));
 							// Only the main character starts the song, so other dancers' files can
 							// omit MusicName.
-							PlaySongScript.PlaySong(node_MusicName.InnerText);
-							UnityRuntimeServices.Update(enumerator12, node_MusicName);
+							musicList.PlaySong(nodeMusicName.InnerText);
+							UnityRuntimeServices.Update(enumerator12, nodeMusicName);
 						}
 					}
-					System.Collections.IEnumerator enumerator13 = UnityRuntimeServices.GetEnumerator(node_Length.SelectNodes("Second"));
-					UnityRuntimeServices.Update(enumerator11, node_Length);
+					System.Collections.IEnumerator enumerator13 = UnityRuntimeServices.GetEnumerator(nodeLength.SelectNodes("Second"));
+					UnityRuntimeServices.Update(enumerator11, nodeLength);
 					while (enumerator13.MoveNext()) {
-						object node_SecondCasted = enumerator13.Current;
-						if (!(node_SecondCasted is XmlNode)) node_SecondCasted = Boo.Lang.Runtime.RuntimeServices.Coerce(node_SecondCasted, typeof(XmlNode));
-						XmlNode node_Second = (XmlNode) node_SecondCasted;
+						object nodeSecondCasted = enumerator13.Current;
+						if (!(nodeSecondCasted is XmlNode)) nodeSecondCasted = Boo.Lang.Runtime.RuntimeServices.Coerce(nodeSecondCasted, typeof(XmlNode));
+						XmlNode nodeSecond = (XmlNode) nodeSecondCasted;
 						// The value is parsed as an integer, so the song length counts whole
 						// seconds only.
-						musicLength = UnityBuiltins.parseInt(node_Second.InnerText);
-						UnityRuntimeServices.Update(enumerator13, node_Second);
+						musicLength = UnityBuiltins.parseInt(nodeSecond.InnerText);
+						UnityRuntimeServices.Update(enumerator13, nodeSecond);
 					}
 				}
 			}

@@ -103,8 +103,8 @@ public class DanceDemo : MonoBehaviour
 		float timePose = pose.timePose;
 
 		var generateAction = (GenerateAction)(GameObject.Find("Action Guide").GetComponent(typeof(GenerateAction)));
-		float actionMoveSpeed = generateAction.GetMoveTime();
-		if(timer >= timePose-actionMoveSpeed+activeDelay){
+		float moveTime = generateAction.GetMoveTime();
+		if(timer >= timePose-moveTime+activeDelay){
 			generateAction.GenerateActionGuide((int)poseID);
 
 			releasedActionGuides.push(posesArray[0]);
@@ -143,11 +143,11 @@ public class DanceDemo : MonoBehaviour
 	public void UpdateAnim()
 	{
 		if(animationsArray.length>0){
-			var anime = (Animations)animationsArray[0];
-			float animationTime = anime.animationTime;
+			var animations = (Animations)animationsArray[0];
+			float animationTime = animations.animationTime;
 			if(timer >= animationTime){
 				animationsArray.RemoveAt(0);
-				configCurrentAnimIndex = anime.animationID;
+				configCurrentAnimIndex = animations.animationID;
 				// Rewinding before the switch makes the new clip start from its first frame.
 				animation.Rewind(animationSet[configCurrentAnimIndex]);
 				
@@ -292,33 +292,24 @@ public class DanceDemo : MonoBehaviour
 		
 		var nodeList = doc.SelectNodes("Music");
 		
-		foreach(var node2 in nodeList)
+		foreach(XmlNode nodeMusic in nodeList)
 		{
-			var node = (XmlNode)node2;
 			if(mainCharacter){
-				foreach(var poses in node.SelectNodes("Poses"))
+				foreach(XmlNode nodePoses in nodeMusic.SelectNodes("Poses"))
 				{
-					var poses1 = (XmlNode)poses;
-					
-					foreach(var pose in poses1.SelectNodes("Pose"))
+					foreach(XmlNode nodePose in nodePoses.SelectNodes("Pose"))
 					{
-						var pose1 = (XmlNode)pose;
+						var poses = new Poses();
 						
-						var p = new Poses();
-						
-						foreach(var poseID in pose1.SelectNodes("PoseID")){
-							var poseID1 = (XmlNode)poseID;
-							
-							p.poseID = UnityBuiltins.parseInt(poseID1.InnerText);
+						foreach(XmlNode nodePoseID in nodePose.SelectNodes("PoseID")){
+							poses.poseID = UnityBuiltins.parseInt(nodePoseID.InnerText);
 						}
 		
-						foreach(var timePose in pose1.SelectNodes("TimePose")){
-							var timePose1 = (XmlNode)timePose;
-							
-							p.timePose = UnityBuiltins.parseFloat(timePose1.InnerText);
+						foreach(XmlNode nodeTimePose in nodePose.SelectNodes("TimePose")){
+							poses.timePose = UnityBuiltins.parseFloat(nodeTimePose.InnerText);
 						}
 		
-						posesArray.Add(p);
+						posesArray.Add(poses);
 					}
 				}
 				
@@ -327,60 +318,44 @@ public class DanceDemo : MonoBehaviour
 				ScoreManager.playingMusicTotalPose = posesArray.length;
 			}
 			
-			foreach(var animations in node.SelectNodes("Animations"))
+			foreach(XmlNode nodeAnimations in nodeMusic.SelectNodes("Animations"))
 			{
-				var anime1 = (XmlNode)animations;
-				
-				foreach(var anim in anime1.SelectNodes("Animation"))
+				foreach(XmlNode nodeAnimation in nodeAnimations.SelectNodes("Animation"))
 				{
-					var anim1 = (XmlNode)anim;
+					var animations = new Animations();
 					
-					var a = new Animations();
-					
-					foreach(var animationID in anim1.SelectNodes("AnimationID"))
+					foreach(XmlNode nodeAnimationID in nodeAnimation.SelectNodes("AnimationID"))
 					{
-						var animationID1 = (XmlNode)animationID;
-					
-						a.animationID = UnityBuiltins.parseInt(animationID1.InnerText);
+						animations.animationID = UnityBuiltins.parseInt(nodeAnimationID.InnerText);
 					}
 		
-					foreach(var animationTime in anim1.SelectNodes("AnimationTime"))
+					foreach(XmlNode nodeAnimationTime in nodeAnimation.SelectNodes("AnimationTime"))
 					{
-						var animationTime1 = (XmlNode)animationTime;
-					
-						a.animationTime = UnityBuiltins.parseFloat(animationTime1.InnerText);
+						animations.animationTime = UnityBuiltins.parseFloat(nodeAnimationTime.InnerText);
 					}
 					
-					animationsArray.Add(a);
+					animationsArray.Add(animations);
 				}
 			}
 			
-			foreach(var musicLengthsH in node.SelectNodes("MusicLength"))
+			foreach(XmlNode nodeMusicLength in nodeMusic.SelectNodes("MusicLength"))
 			{
-				var musicLengths = (XmlNode)musicLengthsH;
-				
-				foreach(var musicLength1 in musicLengths.SelectNodes("Length"))
+				foreach(XmlNode nodeLength in nodeMusicLength.SelectNodes("Length"))
 				{
-					var musicLength = (XmlNode)musicLength1;
-					
 					if(mainCharacter){
 						// Only the main character starts the music, so helper dancers do not play
 						// it again.
-						foreach(var musicName in musicLength.SelectNodes("MusicName"))
+						foreach(XmlNode nodeMusicName in nodeLength.SelectNodes("MusicName"))
 						{
-							var musicName2 = (XmlNode)musicName;
-							
 							var musicList = (MusicList)(GameObject.Find("Logic").GetComponent(typeof(MusicList)));
-							musicList.PlaySong(musicName2.InnerText);
+							musicList.PlaySong(nodeMusicName.InnerText);
 						}
 					}
 					
-					foreach(var sec in musicLength.SelectNodes("Second"))
+					foreach(XmlNode nodeSecond in nodeLength.SelectNodes("Second"))
 					{
-						var sec2 = (XmlNode)sec;
-					
 						// The length is parsed as a whole number of seconds.
-						this.musicLength = UnityBuiltins.parseInt(sec2.InnerText);
+						this.musicLength = UnityBuiltins.parseInt(nodeSecond.InnerText);
 					}
 				}
 			}

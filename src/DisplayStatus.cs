@@ -47,10 +47,10 @@ public class DisplayStatus : MonoBehaviour
 				break;
 		}
 
-		Hashtable fadetText = iTween.Hash("alpha", 1,"time", 0,"easetype", "easeOutQuad");
-		iTween.FadeTo(gameObject, fadetText);
+		Hashtable fadeIn = iTween.Hash("alpha", 1,"time", 0,"easetype", "easeOutQuad");
+		iTween.FadeTo(gameObject, fadeIn);
 
-		Hashtable fadetOutText = iTween.Hash("alpha", 0,"time", fadeTime, "easetype", "easeOutQuad","delay",0.5f);
-		iTween.FadeTo(gameObject, fadetOutText);
+		Hashtable fadeOut = iTween.Hash("alpha", 0,"time", fadeTime, "easetype", "easeOutQuad","delay",0.5f);
+		iTween.FadeTo(gameObject, fadeOut);
 	}
 }

@@ -51,8 +51,8 @@ public class FacebookBtn : MonoBehaviour
 	public void LoginSucceeded ()
 	{
 		var bannerGO = GameObject.Find("BannerConnected");
-		var e = (BannerPopup)bannerGO.GetComponent(typeof(BannerPopup));
-		e.Show();
+		var banner = (BannerPopup)bannerGO.GetComponent(typeof(BannerPopup));
+		banner.Show();
 		
 		// Records the login under this key and saves it right away.
 		DataManager.Record("th.co.dralano.gesturedance.set2", 1);

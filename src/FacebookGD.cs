@@ -155,7 +155,6 @@ public class FacebookGD : ScriptableObject
 	}
 
 	private static bool IsReadyToPost(){
-		var re = Application.internetReachability != NetworkReachability.NotReachable;
-		return re && PlayerPrefs.HasKey("LogInFB");
+		return Application.internetReachability != NetworkReachability.NotReachable && PlayerPrefs.HasKey("LogInFB");
 	}
 }

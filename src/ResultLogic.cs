@@ -96,8 +96,7 @@ public class ResultLogic : MonoBehaviour
         }
 
         // The First Step
-        String achievementId = "";
-        achievementId = "th.co.dralano.gesturedance.thefirststep";
+        String achievementId = "th.co.dralano.gesturedance.thefirststep";
 
         if(DataManager.ReadRecord("totalPlay") == 1 && DataManager.ReadRecord(achievementId) == 0)
         {
@@ -153,8 +152,7 @@ public class ResultLogic : MonoBehaviour
     {
         if (timer > 1 && step == 0)
         {
-            GameObject obj;
-            obj = (GameObject)GameObject.Instantiate(popStar, new Vector3(popStarPosX, 0.47f, 2), Quaternion.identity);
+            GameObject.Instantiate(popStar, new Vector3(popStarPosX, 0.47f, 2), Quaternion.identity);
             GameObject hitTextObj = GameObject.Find("HitText");
             GUIText hitTextComp = (GUIText)hitTextObj.GetComponent("GUIText");
             hitTextObj.transform.position = new Vector3(0.8F, 0.46F, 1);
@@ -164,8 +162,7 @@ public class ResultLogic : MonoBehaviour
         }
         else if(timer > 2 && step == 1)
         {
-            GameObject obj;
-            obj = (GameObject)GameObject.Instantiate(popStar, new Vector3(popStarPosX, 0.37f, 2), Quaternion.identity);
+            GameObject.Instantiate(popStar, new Vector3(popStarPosX, 0.37f, 2), Quaternion.identity);
             GameObject missTextObj = GameObject.Find("MissText");
             GUIText missTextComp = (GUIText)missTextObj.GetComponent("GUIText");
             missTextObj.transform.position = new Vector3(0.8F, 0.37F, 1);
@@ -175,8 +172,7 @@ public class ResultLogic : MonoBehaviour
         }
         else if(timer > 3 && step == 2)
         {
-            GameObject obj;
-            obj = (GameObject)GameObject.Instantiate(popStar, new Vector3(popStarPosX, 0.27f, 2), Quaternion.identity);
+            GameObject.Instantiate(popStar, new Vector3(popStarPosX, 0.27f, 2), Quaternion.identity);
             GameObject comboTextObj = GameObject.Find("ComboText");
             GUIText comboTextComp = (GUIText)comboTextObj.GetComponent("GUIText");
             comboTextObj.transform.position = new Vector3(0.8F, 0.28F, 1);
@@ -186,8 +182,7 @@ public class ResultLogic : MonoBehaviour
         }
         else if(timer > 4 && step == 3)
         {
-            GameObject obj;
-            obj = (GameObject)GameObject.Instantiate(popStar, new Vector3(popStarPosX, 0.18f, 2), Quaternion.identity);
+            GameObject.Instantiate(popStar, new Vector3(popStarPosX, 0.18f, 2), Quaternion.identity);
             GameObject scoreTextObj = GameObject.Find("ScoreText");
             GUIText scoreTextComp = (GUIText)scoreTextObj.GetComponent("GUIText");
             scoreTextObj.transform.position = new Vector3(0.8F, 0.19F, 1);

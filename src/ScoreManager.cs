@@ -74,11 +74,11 @@ public class ScoreManager : MonoBehaviour
 
             if(correctCount % 5 == 0)
             {
-                Int32 ret = correctCount / 5;
+                Int32 fives = correctCount / 5;
 
-                if (ret <= 2)
+                if (fives <= 2)
                     displayComp.Show(3);
-                else if(ret <= 4)
+                else if(fives <= 4)
                     displayComp.Show(4);
                 else
                     displayComp.Show(5);

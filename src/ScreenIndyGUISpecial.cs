@@ -16,30 +16,30 @@ public class ScreenIndyGUISpecial : MonoBehaviour
     }
     public virtual void Start()
     {
-        float wR = UnityEngine.Screen.width / originalWidth;
-        float hR = UnityEngine.Screen.height / originalHeight;
-        // Screens at least half the reference size keep the authored inset; e.g. 480x320 gives wR
-        // 0.47 and hR 0.42, so the inset is scaled.
-        if (wR < 0.5f || hR < 0.5f)
+        float ratioWidth = UnityEngine.Screen.width / originalWidth;
+        float ratioHeight = UnityEngine.Screen.height / originalHeight;
+        // Screens at least half the reference size keep the authored inset; e.g. 480x320 gives
+        // ratioWidth 0.47 and ratioHeight 0.42, so the inset is scaled.
+        if (ratioWidth < 0.5f || ratioHeight < 0.5f)
         {
             // Rect is a struct, so each field is changed on a copy and the copy written back to
             // pixelInset.
-            float temp1 = this.guiTexture.pixelInset.width*wR;
-            Rect temp2 = this.guiTexture.pixelInset;
-            temp2.width = temp1;
-            this.guiTexture.pixelInset = temp2;
-            float temp3 = this.guiTexture.pixelInset.height*hR;
-            Rect temp4 = this.guiTexture.pixelInset;
-            temp4.height = temp3;
-            this.guiTexture.pixelInset = temp4;
-            float temp5 = this.guiTexture.pixelInset.x*wR;
-            Rect temp6 = this.guiTexture.pixelInset;
-            temp6.x = temp5;
-            this.guiTexture.pixelInset = temp6;
-            float temp7 = this.guiTexture.pixelInset.y*hR;
-            Rect temp8 = this.guiTexture.pixelInset;
-            temp8.y = temp7;
-            this.guiTexture.pixelInset = temp8;
+            float width = this.guiTexture.pixelInset.width*ratioWidth;
+            Rect temp = this.guiTexture.pixelInset;
+            temp.width = width;
+            this.guiTexture.pixelInset = temp;
+            float height = this.guiTexture.pixelInset.height*ratioHeight;
+            temp = this.guiTexture.pixelInset;
+            temp.height = height;
+            this.guiTexture.pixelInset = temp;
+            float posX = this.guiTexture.pixelInset.x*ratioWidth;
+            temp = this.guiTexture.pixelInset;
+            temp.x = posX;
+            this.guiTexture.pixelInset = temp;
+            float posY = this.guiTexture.pixelInset.y*ratioHeight;
+            temp = this.guiTexture.pixelInset;
+            temp.y = posY;
+            this.guiTexture.pixelInset = temp;
         }
     }
     public virtual void Main()

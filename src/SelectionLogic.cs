@@ -36,8 +36,8 @@ public class SelectionLogic : MonoBehaviour
         this.onChange = true;
         this.LoadMusicInfoXML();
         // A stored "howTo" of 0 means the how-to box is shown before dancing.
-        int howToTemp = DataManager.ReadRecord("howTo");
-        if (howToTemp == 0)
+        int howTo = DataManager.ReadRecord("howTo");
+        if (howTo == 0)
         {
             this.showHowTo = true;
         }
@@ -105,12 +105,12 @@ public class SelectionLogic : MonoBehaviour
         bpmText.text = music.bpm.ToString();
         // Score and rank keys are one-based: song 0 reads "stage1" and "stage1Rank", and "stage1"
         // is also the next scene name.
-        int scoreTemp = DataManager.ReadRecord(RuntimeServices.op_Addition("stage", (songID + 1)));
+        int score = DataManager.ReadRecord(RuntimeServices.op_Addition("stage", (songID + 1)));
         ScoreManager.playingMusicID = songID;
         LoadScreen load = (LoadScreen) this.GetComponent("LoadScreen");
         load.SetNextScene(RuntimeServices.op_Addition("stage", (songID + 1)));
-        GUIText Score = (GUIText) UnityEngine.GameObject.Find("ScoreText").GetComponent("GUIText");
-        Score.text = scoreTemp.ToString();
+        GUIText scoreText = (GUIText) UnityEngine.GameObject.Find("ScoreText").GetComponent("GUIText");
+        scoreText.text = score.ToString();
         SelectionRank rankGUI = (SelectionRank) UnityEngine.GameObject.Find("RankGUI").GetComponent("SelectionRank");
         // The saved rank indexes SelectionRank.rankTextures, so every stored rank must be a valid
         // index there.
@@ -284,21 +284,18 @@ public class SelectionLogic : MonoBehaviour
     /// </summary>
     public virtual void SetEnableAllButtons(bool isEnabled)
     {
-        int i = default(int);
         SelectionSetBtn setButton = null;
         SelectionSongBtn songButton = null;
         SelectionDanceBtn danceButton = null;
         ButtonBehavior buttonBehavior = null;
-        i = 1;
-        for (; i <= 3; i++)
+        for (int i = 1; i <= 3; i++)
         {
             setButton = (SelectionSetBtn) UnityEngine.GameObject.Find(RuntimeServices.op_Addition("Set", i)).GetComponent("SelectionSetBtn");
             setButton.enabled = isEnabled;
             buttonBehavior = (ButtonBehavior) UnityEngine.GameObject.Find(RuntimeServices.op_Addition("Set", i)).GetComponent("ButtonBehavior");
             buttonBehavior.enabled = isEnabled;
         }
-        i = 1;
-        for (; i <= 9; i++)
+        for (int i = 1; i <= 9; i++)
         {
             songButton = (SelectionSongBtn) UnityEngine.GameObject.Find(RuntimeServices.op_Addition("Song", i)).GetComponent("SelectionSongBtn");
             songButton.enabled = isEnabled;

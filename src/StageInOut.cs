@@ -39,8 +39,8 @@ public class StageInOut : MonoBehaviour
         // The effect runs once: fadingIn is cleared here, which also stops the fade-in overlay.
         if (UnityEngine.Time.time - this.startFadeInTime >= this.introTime && this.fadingIn)
         {
-            GenericEffect1 tempEffect = (GenericEffect1) this.effect.GetComponent("GenericEffect1");
-            tempEffect.Do();
+            GenericEffect1 introEffect = (GenericEffect1) this.effect.GetComponent("GenericEffect1");
+            introEffect.Do();
             this.fadingIn = false;
         }
         // LoadLevel is called every frame after fadeTime until the scene changes.
@@ -56,9 +56,9 @@ public class StageInOut : MonoBehaviour
             // With fadeTime 1 the overlay goes from opaque to clear in a second and then stays
             // clear until introTime ends fading in.
             float alpha = UnityEngine.Mathf.Lerp(1f, 0, (UnityEngine.Time.time - this.startFadeInTime)/this.fadeTime);
-            Color temp1 = UnityEngine.GUI.color;
-            temp1.a = alpha;
-            UnityEngine.GUI.color = temp1;
+            Color color = UnityEngine.GUI.color;
+            color.a = alpha;
+            UnityEngine.GUI.color = color;
             UnityEngine.GUI.DrawTexture(new Rect(0, 0, UnityEngine.Screen.width, UnityEngine.Screen.height), this.fadeTexture);
         }
         else
@@ -67,9 +67,9 @@ public class StageInOut : MonoBehaviour
             {
                 // Alpha rises from 0 to 1 over fadeTime and Lerp clamps it at 1 afterwards.
                 float alpha = UnityEngine.Mathf.Lerp(0, 1f, (UnityEngine.Time.time - this.startFadeOutTime)/this.fadeTime);
-                Color temp2 = UnityEngine.GUI.color;
-                temp2.a = alpha;
-                UnityEngine.GUI.color = temp2;
+                Color color = UnityEngine.GUI.color;
+                color.a = alpha;
+                UnityEngine.GUI.color = color;
                 UnityEngine.GUI.DrawTexture(new Rect(0, 0, UnityEngine.Screen.width, UnityEngine.Screen.height), this.fadeTexture);
             }
         }

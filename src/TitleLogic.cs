@@ -64,10 +64,10 @@ public class TitleLogic : MonoBehaviour {
                 iTween.FadeTo(startObj, iTween.Hash("alpha", 1, "time", 0.5f, "easetype", iTween.EaseType.easeOutQuad, "delay", 0.5f));
                 iTween.FadeTo(freeObj, iTween.Hash("alpha", 1, "time", 0.5f, "easetype", iTween.EaseType.easeOutQuad, "delay", 0.5f));
 
-                ChangeToScene script = (ChangeToScene)GameObject.Find("StartBtn").GetComponent("ChangeToScene");
-                ButtonBehavior script2 = (ButtonBehavior)GameObject.Find("StartBtn").GetComponent("ButtonBehavior");
-                script.enabled = true;
-                script2.enabled = true;
+                ChangeToScene changeToScene = (ChangeToScene)GameObject.Find("StartBtn").GetComponent("ChangeToScene");
+                ButtonBehavior buttonBehavior = (ButtonBehavior)GameObject.Find("StartBtn").GetComponent("ButtonBehavior");
+                changeToScene.enabled = true;
+                buttonBehavior.enabled = true;
 
                 haveFlashed = true;
             }
